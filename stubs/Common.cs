@@ -1,0 +1,15 @@
+// Stand-in for the portal framework's common types: the tenant's settings and the object mapper.
+using Mapster;
+
+namespace GALREVAN.Framework.Common;
+
+public class TenantSettings
+{
+    public Guid ApplicationId { get; set; }
+}
+
+public static class MapperExtensions
+{
+    public static TDestination AutoMap<TSource, TDestination>(this TSource source) =>
+        source.Adapt<TSource, TDestination>();
+}
