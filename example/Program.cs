@@ -5,12 +5,13 @@ using GALREVAN.Identity.Authentication;
 using GALREVAN.Identity.Business;
 using GALREVAN.PortalMng.Business.Models;
 using GALREVAN.PortalModules.UserAuth.Google;
-using GALREVAN.PortalModules.UserAuth.Google.Controllers;
+using GoogleOAuthStandIn;
+using Microsoft.AspNetCore.Mvc;
 using Weikio.PluginFramework.Abstractions;
 
 var builder = WebApplication.CreateBuilder(args);
 builder.Services.AddControllersWithViews()
-    .AddApplicationPart(typeof(GoogleAuthenticationController).Assembly);
+    .AddApplicationPart(typeof(GoogleUiUserAuthenticationProvider).Assembly);
 builder.Services.AddHttpContextAccessor();
 builder.Services.AddSingleton(builder.Configuration.GetSection("TenantSettings").Get<TenantSettings>());
 builder.Services.AddSingleton<IPluginCatalog, EmptyPluginCatalog>();
@@ -32,6 +33,7 @@ var app = builder.Build();
 app.UseStaticFiles();
 app.UseAuthentication();
 app.MapControllers();
+app.MapGoogleOAuthStandIn();
 app.MapGet("/", (IEnumerable<IUiUserAuthenticationProvider> providers, HttpContext context) =>
     Results.Content($"<p>{WebUtility.HtmlEncode(context.User.Identity?.Name)}</p>" + string.Concat(providers.Select(p =>
         $"<p><a href=\"{p.HandleUrl}\"><img src=\"{p.ImageUrl}\" class=\"{p.LogoClass}\">{p.Title}</a></p>")),
@@ -40,4 +42,11 @@ app.Run();
 
 public partial class Program
 {
+}
+
+public class GoogleRegisterController : Controller
+{
+    [HttpGet("google-register")]
+    public IActionResult Index() =>
+        ViewComponent("GoogleUserRegister", new { moduleViewModel = "{}" });
 }

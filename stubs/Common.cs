@@ -1,4 +1,4 @@
-// Stand-in for the portal framework's common types: the tenant's settings and the object mapper.
+// Stand-in for the portal framework's tenant settings and mapper.
 using Mapster;
 
 namespace GALREVAN.Framework.Common;

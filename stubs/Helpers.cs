@@ -1,4 +1,4 @@
-// Stand-in for the portal's helpers: notification links and email checks.
+// Stand-in for the portal's notification and email helpers.
 using System.Net.Mail;
 using Microsoft.AspNetCore.WebUtilities;
 

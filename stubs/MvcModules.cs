@@ -1,13 +1,13 @@
-// Stand-in for the portal framework's module types: login-button descriptors and a module's view model.
+// Stand-in for the portal framework's module types.
 namespace GALREVAN.Framework.MvcModules;
 
 public interface IUiUserAuthenticationProvider
 {
-    string ProviderName { get; set; }
-    string Title { get; set; }
-    string ImageUrl { get; set; }
-    string HandleUrl { get; set; }
-    string LogoClass { get; set; }
+    string ProviderName { get; }
+    string Title { get; }
+    string ImageUrl { get; }
+    string HandleUrl { get; }
+    string LogoClass { get; }
 }
 
 public class ModuleViewModel

@@ -1,4 +1,4 @@
-// Stand-in for the portal's settings service: reads the host's "PortalSetting" section.
+// Stand-in for the portal's settings service.
 using Microsoft.Extensions.Configuration;
 
 namespace GALREVAN.PortalMng.Business.Models;

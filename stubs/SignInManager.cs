@@ -1,4 +1,4 @@
-// Stand-in for the portal's sign-in manager: signs a user into the host's default cookie scheme.
+// Stand-in for the portal's sign-in manager, on the host's cookie.
 using System.Security.Claims;
 using GALREVAN.Identity.DB.Entities;
 using Microsoft.AspNetCore.Authentication;

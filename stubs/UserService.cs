@@ -28,11 +28,7 @@ public class InMemoryUserService : IUserService
             {
                 user = _users.FirstOrDefault(u => u.Email == email);
                 user?.Logins.Add(new AspNetUserLoginRequestModel
-                {
-                    LoginProvider = loginProvider,
-                    ProviderDisplayName = providerDisplayName,
-                    ProviderKey = providerKey
-                });
+                    { LoginProvider = loginProvider, ProviderDisplayName = providerDisplayName, ProviderKey = providerKey });
             }
             return Task.FromResult(user);
         }
@@ -45,12 +41,7 @@ public class InMemoryUserService : IUserService
             if (_users.Any(u => u.UserName == model.UserName || u.Email == model.Email))
                 return Task.FromResult<AspNetUser>(null);
             var user = new AspNetUser
-            {
-                Id = Guid.NewGuid(),
-                UserName = model.UserName,
-                Email = model.Email,
-                Logins = { model.UserExternalLogin }
-            };
+                { Id = Guid.NewGuid(), UserName = model.UserName, Email = model.Email, Logins = { model.UserExternalLogin } };
             _users.Add(user);
             return Task.FromResult(user);
         }

@@ -1,29 +1,86 @@
+using System.Net;
 using Microsoft.AspNetCore.Authentication.Google;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.AspNetCore.WebUtilities;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.Options;
 using Xunit;
 
 public class GoogleAuthTests : IClassFixture<WebApplicationFactory<Program>>
 {
     private readonly WebApplicationFactory<Program> _factory;
+    private readonly HttpClient _client;
 
     public GoogleAuthTests(WebApplicationFactory<Program> factory)
     {
-        _factory = factory;
+        _factory = factory.WithWebHostBuilder(b => b.ConfigureServices(s => s.Configure<GoogleOptions>("Google",
+            o => o.BackchannelHttpHandler = _factory.Server.CreateHandler())));
+        _client = _factory.CreateClient(new() { AllowAutoRedirect = false, BaseAddress = new Uri("https://localhost") });
     }
+
+    private static string Query(string location, string name) =>
+        QueryHelpers.ParseQuery(location[location.IndexOf('?')..])[name];
+
+    private async Task<string> Location(string url, int hops = 1)
+    {
+        for (var hop = 0; hop < hops; hop++)
+            url = (await _client.GetAsync(url)).Headers.Location!.ToString();
+        return url;
+    }
+
+    private async Task<string> SignIn(string email) =>
+        await Location(await Location("/google-auth/login?returnUrl=/shop") + $"&email={email}&name=An", 3);
+
+    private async Task<string> Register(string form) => (await _client.PostAsync("/google-auth", new StringContent(
+        form + "&Name=An&ReturnUrl=/google-register?email=x", null, "application/x-www-form-urlencoded")))
+        .Headers.Location!.ToString();
 
     [Fact]
     public async Task LoginChallengesGoogle()
     {
-        var client = _factory.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false });
-        var response = await client.GetAsync("/google-auth/login?returnUrl=/shop");
-        var location = response.Headers.Location!;
-        Assert.Equal(302, (int)response.StatusCode);
-        var endpoint = _factory.Services.GetRequiredService<IOptionsMonitor<GoogleOptions>>().Get("Google")
-            .AuthorizationEndpoint;
-        Assert.StartsWith(endpoint + "?", location.ToString());
-        Assert.EndsWith("/signin-google", QueryHelpers.ParseQuery(location.Query)["redirect_uri"].ToString());
+        var location = await Location("/google-auth/login?returnUrl=/shop");
+        Assert.StartsWith(_factory.Services.GetService<IConfiguration>()!["Google:AuthorizationEndpoint"] + "?", location);
+        Assert.EndsWith("/signin-google", Query(location, "redirect_uri"));
+    }
+
+    [Fact]
+    public async Task NewUserIsSentToRegister()
+    {
+        Assert.StartsWith("/google-register?email=a@b.vn&userName=a@b.vn&name=An&nameIdentifier=", await SignIn("a@b.vn"));
+    }
+
+    [Fact]
+    public async Task CallbackWithoutGoogleSignInFails()
+    {
+        var response = await _client.GetAsync("/google-auth/callback");
+        Assert.Contains("Could not create a principal", await response.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task RegisterPageShowsFilledForm()
+    {
+        var page = await _client.GetStringAsync("/google-register?email=a@b.vn&userName=an123&name=An&nameIdentifier=K");
+        Assert.Contains("name=\"UserName\" value=\"an123\"", page);
+        Assert.Contains("name=\"ProviderKey\" value=\"K\"", page);
+    }
+
+    [Fact]
+    public async Task RegisteredUserSignsInWithGoogle()
+    {
+        Assert.Equal("Đăng ký thành công!", Query(await Register("UserName=known&Email=a@b.vn&PhoneNumber=09"), "Title"));
+        var location = await SignIn("a@b.vn");
+        Assert.Equal("Đăng nhập thành công!", Query(location, "Title"));
+        Assert.Equal("/shop?login=true", Query(location, "PrimaryLinkUrl"));
+        Assert.Contains("<p>known</p>", await _client.GetStringAsync("/"));
+        Assert.Equal("Thông tin đăng ký chưa chính xác!", Query(await Register("UserName=known&Email=c@b.vn&PhoneNumber=09"), "error"));
+    }
+
+    [Theory]
+    [InlineData("UserName=an1&Email=a@b.vn&PhoneNumber=09", "Tên tài khoản tối thiểu 5 ký tự!")]
+    [InlineData("UserName=an123&Email=a.b.vn&PhoneNumber=09", "Vui lòng nhập đúng định dạng email: abc@xyz.com")]
+    [InlineData("UserName=an123&Email=a@b.vn&PhoneNumber=", "Số điện thoại không được để trống!")]
+    public async Task RefusedRegistrationShowsMessage(string form, string message)
+    {
+        Assert.Contains(message, WebUtility.HtmlDecode(await _client.GetStringAsync(await Register(form))));
     }
 }
