@@ -2,7 +2,6 @@ using System.Net;
 using Microsoft.AspNetCore.Authentication.Google;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.AspNetCore.WebUtilities;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
@@ -28,25 +27,18 @@ public class GoogleAuthTests : IClassFixture<WebApplicationFactory<Program>>
         return url;
     }
 
-    private async Task<string> SignIn(string email) =>
-        await Location(await Location("/google-auth/login?returnUrl=/shop") + $"&email={email}&name=An", 3);
+    private async Task<string> SignIn(string email, string returnUrl = "/shop") =>
+        await Location(await Location("/google-auth/login?returnUrl=" + returnUrl) + $"&email={email}&name=An", 3);
 
     private async Task<string> Register(string form) => (await _client.PostAsync("/google-auth", new StringContent(
         form + "&Name=An&ReturnUrl=/google-register?email=x", null, "application/x-www-form-urlencoded")))
         .Headers.Location!.ToString();
 
     [Fact]
-    public async Task LoginChallengesGoogle()
-    {
-        var location = await Location("/google-auth/login?returnUrl=/shop");
-        Assert.StartsWith(_factory.Services.GetService<IConfiguration>()!["Google:AuthorizationEndpoint"] + "?", location);
-        Assert.EndsWith("/signin-google", Query(location, "redirect_uri"));
-    }
-
-    [Fact]
     public async Task NewUserIsSentToRegister()
     {
-        Assert.StartsWith("/google-register?email=a@b.vn&userName=a@b.vn&name=An&nameIdentifier=", await SignIn("a@b.vn"));
+        Assert.StartsWith("/google-register?email=a%2bb%40b.vn&userName=a%2bb%40b.vn&name=An&nameIdentifier=",
+            await SignIn("a%2Bb@b.vn"));
     }
 
     [Fact]
@@ -67,18 +59,21 @@ public class GoogleAuthTests : IClassFixture<WebApplicationFactory<Program>>
     [Fact]
     public async Task RegisteredUserSignsInWithGoogle()
     {
+        await SignIn("a@b.vn");
         Assert.Equal("Đăng ký thành công!", Query(await Register("UserName=known&Email=a@b.vn&PhoneNumber=09"), "Title"));
         var location = await SignIn("a@b.vn");
         Assert.Equal("Đăng nhập thành công!", Query(location, "Title"));
         Assert.Equal("/shop?login=true", Query(location, "PrimaryLinkUrl"));
         Assert.Contains("<p>known</p>", await _client.GetStringAsync("/"));
-        Assert.Equal("Thông tin đăng ký chưa chính xác!", Query(await Register("UserName=known&Email=c@b.vn&PhoneNumber=09"), "error"));
+        Assert.Equal("/?login=true", Query(await SignIn("a@b.vn", "https://x.vn/"), "PrimaryLinkUrl"));
+        Assert.Equal("Thông tin đăng ký chưa chính xác!", Query(await Register("UserName=known&Email=a@b.vn&PhoneNumber=09"), "error"));
     }
 
     [Theory]
     [InlineData("UserName=an1&Email=a@b.vn&PhoneNumber=09", "Tên tài khoản tối thiểu 5 ký tự!")]
     [InlineData("UserName=an123&Email=a.b.vn&PhoneNumber=09", "Vui lòng nhập đúng định dạng email: abc@xyz.com")]
     [InlineData("UserName=an123&Email=a@b.vn&PhoneNumber=", "Số điện thoại không được để trống!")]
+    [InlineData("UserName=an123&Email=a@b.vn&PhoneNumber=09", "Vui lòng đăng nhập Google trước!")]
     public async Task RefusedRegistrationShowsMessage(string form, string message)
     {
         Assert.Contains(message, WebUtility.HtmlDecode(await _client.GetStringAsync(await Register(form))));

@@ -84,8 +84,8 @@ public class GoogleAuthenticationController : BaseMvcController
             {
                 if (!registerUrl.EndsWith("?"))
                     registerUrl += "?";
-                registerUrl += $"email={emailClaim.Value}";
-                registerUrl += $"&userName={emailClaim.Value}";
+                registerUrl += $"email={HttpUtility.UrlEncode(emailClaim.Value)}";
+                registerUrl += $"&userName={HttpUtility.UrlEncode(emailClaim.Value)}";
                 registerUrl += $"&name={HttpUtility.UrlEncode(name)}";
                 registerUrl += $"&nameIdentifier={nameIdentifier}";
             }
@@ -93,7 +93,8 @@ public class GoogleAuthenticationController : BaseMvcController
         }
 
         await _signInManager.SignInWithClaimsAsync(user, null, new List<Claim>());
-        var returnUrl = result.Properties?.Items["returnUrl"] ?? portalSetting.HomePageUrl;
+        var returnUrl = result.Properties?.Items["returnUrl"];
+        if (!Url.IsLocalUrl(returnUrl)) returnUrl = portalSetting.HomePageUrl;
         if (!string.IsNullOrEmpty(returnUrl))
         {
             if (!returnUrl.EndsWith("?"))
@@ -122,6 +123,9 @@ public class GoogleAuthenticationController : BaseMvcController
         try
         {
             var strError = "";
+            var google = (await HttpContext.AuthenticateAsync("Google")).Principal;
+            if (google?.FindFirstValue(ClaimTypes.Email) != viewModel.Email)
+                strError = "Vui lòng đăng nhập Google trước!";
             if (string.IsNullOrEmpty(viewModel.UserName))
                 strError = "Tên tài khoản không được để trống!";
             else if (viewModel.UserName.Length < 5)
@@ -151,7 +155,7 @@ public class GoogleAuthenticationController : BaseMvcController
                 {
                     LoginProvider = "Google",
                     ProviderDisplayName = "Google",
-                    ProviderKey = viewModel.ProviderKey,
+                    ProviderKey = google.FindFirstValue(ClaimTypes.NameIdentifier),
                 };
                 var newUser = await _userService.CreateAsync(appId, newUserInfo,
                     RequestUserUtils.CreateRequestUser(appId, Guid.Empty));
@@ -180,7 +184,7 @@ public class GoogleAuthenticationController : BaseMvcController
         }
         catch (Exception ex)
         {
-            _logger.LogError("", ex);
+            _logger.LogError(ex, "");
             var errorUrl = viewModel.ReturnUrl + "&error=" +
                            HttpUtility.UrlEncode("Có lỗi xảy ra: " + ex.Message);
             return LocalRedirect(errorUrl);
