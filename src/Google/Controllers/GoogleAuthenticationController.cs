@@ -62,11 +62,11 @@ public class GoogleAuthenticationController : BaseMvcController
         _logger.LogInformation("Receive google login claims: " +
                                string.Join(",", externalClaims.Select(x => x.Properties)));
         var emailClaim = externalClaims.FirstOrDefault(x =>
-            x.Type == "http://schemas.xmlsoap.org/ws/2005/05/identity/claims/emailaddress");
+            x.Type == ClaimTypes.Email);
         if (emailClaim == null) throw new Exception("Could not extract email claim");
         var nameIdentifier = externalClaims
             .FirstOrDefault(x =>
-                x.Type == "http://schemas.xmlsoap.org/ws/2005/05/identity/claims/nameidentifier")?.Value;
+                x.Type == ClaimTypes.NameIdentifier)?.Value;
         if (nameIdentifier == null) throw new Exception("Could not extract name identifier claim");
         var user =
             await _userService.GetOrCreateUserWithExternalLoginByEmailAsync(appId, emailClaim.Value, "Google",
@@ -79,7 +79,7 @@ public class GoogleAuthenticationController : BaseMvcController
 
             var name = externalClaims
                 .FirstOrDefault(x =>
-                    x.Type == "http://schemas.xmlsoap.org/ws/2005/05/identity/claims/name")?.Value;
+                    x.Type == ClaimTypes.Name)?.Value;
             if (!string.IsNullOrEmpty(registerUrl))
             {
                 if (!registerUrl.EndsWith("?"))
