@@ -22,11 +22,10 @@ public class GoogleUserRegisterViewComponent : BaseModuleComponent
 
     public override async Task<IViewComponentResult> InvokeAsync(string moduleViewModel)
     {
-        var errorMessage = HttpContext.Request.Query["error"];
         var viewModel = await Process(moduleViewModel);
         var portalSetting = await GetPortalSetting() as WebPortalSetting;
         var model = viewModel.AutoMap<ModuleViewModel, UserRegisterViewModel>();
-        model.ErrorMessage = (string)errorMessage;
+        model.ErrorMessage = HttpContext.Request.Query["error"];
         model.ReturnUrl = $"{portalSetting.GoogleRegisterUrl}{Request.QueryString}";
         model.UserProfile2 = new UserProfile2();
         model.UserProfile = new UserProfile();
@@ -36,10 +35,10 @@ public class GoogleUserRegisterViewComponent : BaseModuleComponent
         };
         model.TypeObj = UserTypeEnum.CUSTOMER;
         model.PortalSetting = portalSetting;
-        model.UserName = (string)HttpContext.Request.Query["userName"];
-        model.Email = (string)HttpContext.Request.Query["email"];
-        model.Name = (string)HttpContext.Request.Query["name"];
-        model.ProviderKey = (string)HttpContext.Request.Query["nameIdentifier"];
+        model.UserName = HttpContext.Request.Query["userName"];
+        model.Email = HttpContext.Request.Query["email"];
+        model.Name = HttpContext.Request.Query["name"];
+        model.ProviderKey = HttpContext.Request.Query["nameIdentifier"];
         var viewPath = GetViewPath(viewModel, "GoogleUserRegister", "GoogleUserRegister.cshtml");
         return View(viewPath, model);
     }
